@@ -1,5 +1,4 @@
-// The host's part that Unity plays: builds what each scene holds, then runs one frame for each typed
-// input line and answers with the state read from the scripts' objects.
+// The host's part that Unity plays: builds each scene, then runs a frame for each typed input line.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,24 +8,23 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public static List<GameObject> objects = new List<GameObject>();
+    private static List<GameObject> objects;
     private static string scene;
     private static string next;
 
     public static void Main(string[] args)
     {
         Load(args.Length > 0 ? args[0] : "battle");
-        string line;
-        while ((line = Console.ReadLine()) != null)
+        for (string line; (line = Console.ReadLine()) != null;)
         {
             Console.WriteLine(Frame(line));
         }
     }
 
-    private static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0)
+    private static GameObject Make(string name, float x = 0, Transform parent = null)
     {
         GameObject made = new GameObject(name, parent);
-        made.transform.position = new Vector3(x, y, 0);
+        made.transform.position = new Vector3(x, 0, 0);
         objects.Add(made);
         return made;
     }
@@ -42,9 +40,9 @@ public static class Program
             menu.AddComponent<Choose>().bar = Make("Scrollbar").AddComponent<Scrollbar>();
             for (int i = 1; i <= 8; i++)
             {
-                GameObject button = Make("Button" + i, menu.transform);
+                GameObject button = Make("Button" + i, 0, menu.transform);
                 button.AddComponent<Button>().onClick.AddListener(() => Console.WriteLine("chosen " + button.name));
-                Make("Text", button.transform).AddComponent<Text>();
+                Make("Text", 0, button.transform).AddComponent<Text>();
             }
         }
         else if (name == "player")
@@ -56,23 +54,23 @@ public static class Program
         }
         else
         {
-            GameObject player = Make("Player", null, -6, -3);
+            GameObject player = Make("Player", -6);
             player.AddComponent<Rigidbody2D>();
-            GameObject ball = Make("Volleyball", null, -6, 0);
+            GameObject ball = Make("Volleyball");
             ball.AddComponent<Rigidbody2D>();
             VolleyballCtrl ctrl = ball.AddComponent<VolleyballCtrl>();
             ctrl.playerMove = player.AddComponent<PlayerMove>();
             ctrl.playerMove.speed = 6;
             ctrl.playerTransform = player.transform;
-            ctrl.no1 = Make("no1", null, -6, -3);
-            ctrl.no2 = Make("no2", null, -4, -3);
-            ctrl.no3 = Make("no3", null, -2, -3);
+            ctrl.no1 = Make("no1", -6);
+            ctrl.no2 = Make("no2", -4);
+            ctrl.no3 = Make("no3", -2);
             ctrl.no1Renderer = ctrl.no1.AddComponent<SpriteRenderer>();
             ctrl.no2Renderer = ctrl.no2.AddComponent<SpriteRenderer>();
             ctrl.no3Renderer = ctrl.no3.AddComponent<SpriteRenderer>();
-            ctrl.arrow1 = Make("arrow1", null, -6, -3).AddComponent<SpriteRenderer>();
-            ctrl.arrow2 = Make("arrow2", null, -4, -3).AddComponent<SpriteRenderer>();
-            ctrl.arrow3 = Make("arrow3", null, -2, -3).AddComponent<SpriteRenderer>();
+            ctrl.arrow1 = Make("arrow1", -6).AddComponent<SpriteRenderer>();
+            ctrl.arrow2 = Make("arrow2", -4).AddComponent<SpriteRenderer>();
+            ctrl.arrow3 = Make("arrow3", -2).AddComponent<SpriteRenderer>();
             ctrl.powerTransform = Make("Power").transform;
             ctrl.playerScore = Make("PlayerScore").AddComponent<Text>();
             ctrl.enemyScore = Make("EnemyScore").AddComponent<Text>();
@@ -90,7 +88,6 @@ public static class Program
         objects.ForEach(o => o.SendMessage("Start"));
     }
 
-    // One frame: keys held (left right up down z x r), "mouse X Y" while the button is held, and the names of objects touched.
     public static string Frame(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -145,7 +142,7 @@ public static class Program
             return $"velocity {Show(player.GetComponent<Rigidbody2D>().velocity)} canJump {player.canJump}";
         }
         VolleyballCtrl ctrl = Find<VolleyballCtrl>();
-        var shown = new[] { ctrl.no1Renderer, ctrl.no2Renderer, ctrl.no3Renderer }.Where(r => r.enabled).Select(r => r.name);
+        var shown = new[] { ctrl.no1Renderer, ctrl.arrow1, ctrl.no2Renderer, ctrl.arrow2, ctrl.no3Renderer, ctrl.arrow3 }.Where(r => r.enabled).Select(r => r.name);
         return $"power {ctrl.power} ball {Show(ctrl.GetComponent<Rigidbody2D>().velocity)} player {Show(ctrl.playerTransform.position)}"
             + $" score {ctrl.playerScore.text}:{ctrl.enemyScore.text} shown {string.Join(" ", shown)}";
     }

@@ -1,5 +1,4 @@
-// A stand-in for the Unity engine, the host that loads these scripts: only the members that src/ and
-// example/Program.cs call, so that the scripts build and run here. It is not the engine.
+// A stand-in for the Unity engine: only the members that src/ and example/Program.cs call.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -62,7 +61,7 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        // The object's own components first, then its children's, depth-first in the order they were added.
+        // The object's own first, then its children's, depth-first in the order they were added.
         public T[] GetComponentsInChildren<T>()
         {
             return gameObject.GetComponents<T>().Concat(transform.children.SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
@@ -110,17 +109,8 @@ namespace UnityEngine
         public GameObject gameObject;
     }
 
-    public struct Vector2
+    public record struct Vector2(float x, float y)
     {
-        public float x;
-        public float y;
-
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
-
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
@@ -130,19 +120,7 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     }
 
-    public struct Vector3
-    {
-        public float x;
-        public float y;
-        public float z;
-
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-    }
+    public record struct Vector3(float x, float y, float z);
 
     public record struct Color(float r, float g, float b, float a)
     {
@@ -178,7 +156,7 @@ namespace UnityEngine
         private static Vector3 lastPosition;
         public static Vector3 mousePosition;
 
-        // The host's part: the keys held, whether the mouse button is held, and where the mouse is, this frame.
+        // Called by the host each frame.
         public static void SetFrame(IEnumerable<string> keys, bool mouse, Vector3 position)
         {
             before = held;
@@ -221,7 +199,11 @@ namespace UnityEngine
 
         private static bool Down(string key) => held.Contains(key) && !before.Contains(key);
 
-        public static bool GetButton(string buttonName) => Held(Axis(buttonName, "Button"), "positiveButton") || Held(Axis(buttonName, "Button"), "negativeButton");
+        public static bool GetButton(string buttonName)
+        {
+            Dictionary<string, string> axis = Axis(buttonName, "Button");
+            return Held(axis, "positiveButton") || Held(axis, "negativeButton");
+        }
 
         public static bool GetButtonDown(string buttonName)
         {
