@@ -99,6 +99,6 @@ public class Choose : MonoBehaviour
 
     void PressZ()
     {
-
+        theButton.onClick.Invoke();
     }
 }
