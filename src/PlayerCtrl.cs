@@ -59,14 +59,12 @@ public class PlayerCtrl : MonoBehaviour
                 vec.x += Input.GetAxis("水平移动") * speed;
             }
 
-            // Clamps on the current velocity, so for one frame the new value can exceed maxSpeed
-            // before it is caught next frame.
-            if (body.velocity.x >= maxSpeed)
+            if (vec.x >= maxSpeed)
             {
                 vec.x = maxSpeed;
             }
 
-            if (body.velocity.x <= -maxSpeed)
+            if (vec.x <= -maxSpeed)
             {
                 vec.x = -maxSpeed;
             }

@@ -44,4 +44,35 @@ public class GameTests
         Program.Frame("");
         Assert.Equal("r 3 l 0 bar 0 highlighted Button7", Program.Frame("down"));
     }
+
+    [Fact]
+    public void SteeringAddsTheDragUpToMaxSpeedForOneSecond()
+    {
+        Load("player");
+        Program.Frame("mouse 0 0");
+        Assert.Equal("velocity (15, 0) canJump False", Program.Frame("mouse 10 0"));
+        Assert.Equal("velocity (20, 0) canJump False", Program.Frame("mouse 20 0"));
+        Assert.Equal("velocity (-7.5, 0) canJump False", Program.Frame("mouse 15 0"));
+        Assert.Equal("velocity (-20, 0) canJump False", Program.Frame("mouse 0 0"));
+        for (int i = 0; i < 60; i++)
+        {
+            Program.Frame("mouse 0 0");
+        }
+        Assert.Equal("velocity (-20, 0) canJump False", Program.Frame("mouse 30 0"));
+    }
+
+    [Fact]
+    public void ReleasingAnUpwardSwipeJumpsOncePerGroundContact()
+    {
+        Load("player");
+        Program.Frame("mouse 0 0");
+        Program.Frame("mouse 0 50");
+        Assert.Equal("velocity (0, 0) canJump False", Program.Frame(""));
+        Assert.Equal("velocity (0, 0) canJump True", Program.Frame("mouse 0 0 Ground"));
+        Program.Frame("mouse 50 0");
+        Assert.Equal("velocity (20, 0) canJump False", Program.Frame(""));
+        Program.Frame("mouse 50 0 Ground");
+        Program.Frame("mouse 50 90");
+        Assert.Equal("velocity (20, 30) canJump False", Program.Frame(""));
+    }
 }
