@@ -15,10 +15,8 @@ public class PlayerMove : MonoBehaviour
     
     void Update()
     {
-        // Multiplying by deltaTime makes the resulting velocity tiny and frame-rate dependent, so
-        // speed must be set large.
-        v.x = Input.GetAxis("Horizontal") * speed*Time.deltaTime;
-        v.y = Input.GetAxis("Vertical") * speed*Time.deltaTime;
+        v.x = Input.GetAxis("Horizontal") * speed;
+        v.y = Input.GetAxis("Vertical") * speed;
 
         player.velocity = v;
     }

@@ -75,4 +75,50 @@ public class GameTests
         Program.Frame("mouse 50 90");
         Assert.Equal("velocity (20, 30) canJump False", Program.Frame(""));
     }
+
+    [Fact]
+    public void ArrowsMoveThePlayerAtSpeed()
+    {
+        Load("battle");
+        Assert.Contains("player (-6.1, 0.1)", Program.Frame("left up"));
+    }
+
+    [Fact]
+    public void PowerFallsWithTheMarkersDistanceFromTheMiddle()
+    {
+        Load("battle");
+        Assert.StartsWith("power 9 ", Program.Frame("x"));
+        Assert.StartsWith("power 10 ", Program.Frame("z"));
+        Assert.StartsWith("power 9 ", Program.Frame("z"));
+    }
+
+    [Fact]
+    public void TouchesCycleThroughThreePassesAndTheEnemyReturns()
+    {
+        Load("battle");
+        Program.Frame("left");
+        string state = Program.Frame("Player");
+        Assert.Contains("ball (1, 10) player (-4, 0)", state);
+        Assert.EndsWith("shown no1 arrow1 no3 arrow3", state);
+        state = Program.Frame("Player");
+        Assert.Contains("ball (2, 10) player (-2, 0)", state);
+        Assert.EndsWith("shown no1 arrow1 no2 arrow2", state);
+        state = Program.Frame("Player");
+        Assert.Contains("ball (10, 5) player (-6.1, 0)", state);
+        Assert.EndsWith("shown no2 arrow2 no3 arrow3", state);
+        Assert.Contains("ball (1, 10) player (-4, 0)", Program.Frame("Player"));
+        state = Program.Frame("Enemy");
+        Assert.Contains("ball (-3, 8) player (-6.1, 0)", state);
+        Assert.EndsWith("shown no2 arrow2 no3 arrow3", state);
+    }
+
+    [Fact]
+    public void WinAndLoseAreStoredAcrossReloadsAndRClearsThem()
+    {
+        Load("battle");
+        Assert.Contains("score 0:0", Program.Frame("r"));
+        Assert.Contains("score 1:0", Program.Frame("Win"));
+        Assert.Contains("score 1:1", Program.Frame("Lose"));
+        Assert.Contains("score 0:0", Program.Frame("r"));
+    }
 }
