@@ -96,11 +96,10 @@ public static class Program
         Time.deltaTime = 1f / 60;
         Time.unscaledTime += Time.deltaTime;
         objects.ForEach(o => o.SendMessage("Update"));
-        foreach (GameObject moved in objects.Where(o => o.GetComponent<Rigidbody2D>() != null))
+        foreach (Rigidbody2D body in objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
         {
-            Vector3 p = moved.transform.position;
-            Vector2 v = moved.GetComponent<Rigidbody2D>().velocity;
-            moved.transform.position = new Vector3(p.x + v.x * Time.deltaTime, p.y + v.y * Time.deltaTime, p.z);
+            Vector3 p = body.transform.position;
+            body.transform.position = new Vector3(p.x + body.velocity.x * Time.deltaTime, p.y + body.velocity.y * Time.deltaTime, p.z);
         }
         foreach (GameObject touched in objects.Where(o => words.Contains(o.name)).ToList())
         {
