@@ -85,9 +85,10 @@ public class VolleyballCtrl : MonoBehaviour
         {
             print("OK");
             // The enemy return uses a fixed velocity, unaffected by power, and sends the player
-            // back to position 1.
+            // back to position 1, which receives the next touch.
             volleyball.velocity = enemyAngle;
             playerTransform.position = no1.transform.position;
+            number = 1;
            
                 playerMove.enabled = true;
             

@@ -110,6 +110,7 @@ public class GameTests
         state = Program.Frame("Enemy");
         Assert.Contains("ball (-3, 8) player (-6.1, 0)", state);
         Assert.EndsWith("shown no2 arrow2 no3 arrow3", state);
+        Assert.Contains("ball (1, 10) player (-4, 0)", Program.Frame("Player"));
     }
 
     [Fact]
